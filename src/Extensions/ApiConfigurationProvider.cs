@@ -48,9 +48,9 @@ namespace Infrastructure.Extensions
                 if (result != null)
                 {
                     string value = JsonConvert.SerializeObject(result);
-                    // Renames the wrapper's Data property to Pages, but Replace hits every
-                    // occurrence of "Data", including inside field values.
-                    value = value.Replace("Data", "Pages");
+                    // Renames the wrapper's Data property to Pages; quotes inside field values
+                    // are escaped, so only the property name matches.
+                    value = value.Replace("\"Data\":", "\"Pages\":");
 
 
                     // Both branches store the same value and raise OnReload; the first run adds
