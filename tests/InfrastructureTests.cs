@@ -31,6 +31,7 @@ namespace Tests
             new Backend("http://localhost:5090/api/");
             var services = new ServicesBase(new HttpClient());
             await services.Post<Page>(url, new Page { PageUrl = "/", Title = "Data policy" });
+            Assert.Throws<HttpRequestException>(() => new ConfigurationBuilder().AddApiConfiguration(s => { s.ReqUrl = url + "/9"; }).Build());
 
             var config = new ConfigurationBuilder().AddApiConfiguration(s => { s.ReqUrl = url; s.Period = 1; }).Build();
             Assert.Equal("Data policy", JObject.Parse(config["MetadataSettings"])["Pages"][0]["Title"]);

@@ -20,9 +20,9 @@ namespace Infrastructure.Extensions
         {
             _apiConfigurationSource = apiConfigurationSource;
             // First timer tick fires after one Period, so startup data depends on the builder
-            // calling Load once itself.
+            // calling Load once itself. A failed tick keeps the last settings.
             _timer = new Timer(x => {
-                Load();
+                try { Load(); } catch (Exception) { }
             }, null, TimeSpan.FromSeconds(_apiConfigurationSource.Period), TimeSpan.FromSeconds(_apiConfigurationSource.Period));
         }
         public void Dispose()
@@ -39,9 +39,9 @@ namespace Infrastructure.Extensions
             string url = _apiConfigurationSource.ReqUrl;
             using (var httpClient = new HttpClient())
             {
-                // Blocks on the async calls because ConfigurationProvider.Load is synchronous; the
-                // status code is not checked before reading the body.
+                // Blocks on the async calls because ConfigurationProvider.Load is synchronous.
                 var response = httpClient.GetAsync(url).ConfigureAwait(false).GetAwaiter().GetResult();
+                response.EnsureSuccessStatusCode();
                 var res = response.Content.ReadAsStringAsync().ConfigureAwait(false).GetAwaiter().GetResult();
 
                 PaginatedResult<MetadataPageConfiguration>? result = JsonConvert.DeserializeObject<PaginatedResult<MetadataPageConfiguration>>(res);
