@@ -28,7 +28,7 @@ namespace Infrastructure.Extensions
         public void Dispose()
         {
             // Stops further ticks before disposing so no new Load starts during teardown.
-            _timer?.Change(-1, 0);
+            _timer?.Change(Timeout.Infinite, 0);
             _timer?.Dispose();
             Console.WriteLine("Dispose timer");
         }
